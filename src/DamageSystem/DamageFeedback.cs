@@ -9,7 +9,7 @@ namespace DamageSystem
         public float DamageAmount { get; set; }
         public bool IsFatal { get; set; }
 
-        public DamageFeedback(float DamageAmount, bool IsFatal) {
+        public DamageFeedback(float DamageAmount, bool IsFatal = false) {
             this.DamageAmount = DamageAmount;
             this.IsFatal = IsFatal;
         }

@@ -2,6 +2,12 @@ using System;
 
 namespace Enemies
 {
+    public interface IEventMessage
+    {
+        object Message { get; }
+        Type GetMessageType();
+    }
+
     public interface IEventMessage<out T> : IEventMessage
     {
         T Message { get; }

@@ -1,5 +1,6 @@
 using Commons;
 using DamageSystem;
+using DisposableEvents;
 using Enemies;
 using HCommons.Monads;
 using MainRunners;

@@ -1,0 +1,7 @@
+namespace DamageSystem
+{
+    public interface IDamageable
+    {
+        DamageFeedback TakeDamage(DamageData damage);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Enemies
+{
+    public interface IEnemyEvent : IEventMessage
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enemies
+{
+    public interface IEnemyFormationFactory
+    {
+        IEnemyFormation CreateFormation(EnemyFormationAsset formationAsset);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enemies
+{
+    public interface IEnemyFormationProvider
+    {
+        EnemyFormationAsset GetRandomFormation();
+    }
+}

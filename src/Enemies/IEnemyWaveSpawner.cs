@@ -1,0 +1,7 @@
+namespace Enemies
+{
+    public interface IEnemyWaveSpawner
+    {
+        IEnemyFormation SpawnWave();
+    }
+}

@@ -1,0 +1,7 @@
+public enum MaskType
+{
+    HealMask,
+    AttackerMask,
+    AssassinMask,
+    TankMask
+}
