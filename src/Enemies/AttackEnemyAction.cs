@@ -46,9 +46,9 @@ namespace Enemies
             }
 
             bool isCritical = UnityEngine.Random.value < criticalChance;
-            // The int overload of Random.Range excludes its max, so the defaults 4..6 roll only 4
-            // or 5 before the multiplier, e.g. 5 with multiplier 1.5 gives 7.5.
-            float damage = UnityEngine.Random.Range(damageMin, damageMax) * config.DamageMultiplier;
+            // The int overload of Random.Range excludes its max, hence the +1: the defaults 4..6
+            // roll 4, 5 or 6 before the multiplier, e.g. 5 with multiplier 1.5 gives 7.5.
+            float damage = UnityEngine.Random.Range(damageMin, damageMax + 1) * config.DamageMultiplier;
 
             if (isCritical)
             {

@@ -42,8 +42,8 @@ namespace Enemies
 
             bool isCritical = UnityEngine.Random.value < criticalChance;
             // Heal size is scaled by the damage multiplier too; the int overload of Random.Range
-            // excludes healMax, so the defaults 2..4 roll 2 or 3.
-            float healAmount = UnityEngine.Random.Range(healMin, healMax) * config.DamageMultiplier;
+            // excludes its max, hence the +1: the defaults 2..4 roll 2, 3 or 4.
+            float healAmount = UnityEngine.Random.Range(healMin, healMax + 1) * config.DamageMultiplier;
 
             if (isCritical)
             {

@@ -49,9 +49,9 @@ namespace Enemies
                 else
                 {
                     bool isCritical = UnityEngine.Random.value < criticalChance;
-                    // Random.Range with ints excludes damageMax, so the defaults 1..3 roll 1 or 2
-                    // per hit.
-                    float damage = UnityEngine.Random.Range(damageMin, damageMax) * config.DamageMultiplier;
+                    // Random.Range with ints excludes its max, hence the +1: the defaults 1..3 roll
+                    // 1, 2 or 3 per hit.
+                    float damage = UnityEngine.Random.Range(damageMin, damageMax + 1) * config.DamageMultiplier;
 
                     if (isCritical)
                     {
