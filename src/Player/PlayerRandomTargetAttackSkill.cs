@@ -39,10 +39,16 @@ namespace Player
             // Damage starts one second after activation.
             await UniTask.Delay(1000);
 
-            // The pool is captured once before the first hit and is not refreshed between hits.
-            var aliveEnemies = Registry<IEnemy>.Instance.All.Where(e => e.IsAlive).ToArray();
             for (var i = 0; i < attackCount; i++)
             {
+                // Each hit picks from the enemies living at that moment; once none is left, the
+                // remaining hits are not dealt.
+                var aliveEnemies = Registry<IEnemy>.Instance.All.Where(e => e.IsAlive).ToArray();
+                if (aliveEnemies.Length == 0)
+                {
+                    break;
+                }
+
                 var enemy = aliveEnemies.Random();
 
                 if (UnityEngine.Random.value < missChance)

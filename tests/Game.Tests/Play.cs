@@ -40,15 +40,14 @@ namespace Game.Tests
         /// <summary>
         /// Runs the commands and returns what they printed.
         /// </summary>
-        public string Do(params string[] commands)
-        {
-            var start = output.GetStringBuilder().Length;
-            foreach (var command in commands)
-            {
-                host.Execute(command);
-            }
+        public string Do(params string[] commands) => Capture(() => commands.ToList().ForEach(c => host.Execute(c)));
 
-            return output.GetStringBuilder().ToString(start, output.GetStringBuilder().Length - start);
+        public string Capture(Action act)
+        {
+            var text = output.GetStringBuilder();
+            var start = text.Length;
+            act();
+            return text.ToString(start, text.Length - start);
         }
 
         /// <summary>
