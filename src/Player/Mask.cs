@@ -22,8 +22,8 @@ namespace Player
         }
         
         /// <summary>
-        /// Dispose must be called when a mask is swapped, or the old skill keeps receiving turn-end
-        /// events.
+        /// PlayerState.EquipMask calls this when a mask is swapped, so the old skill stops
+        /// receiving turn-end events.
         /// </summary>
         public void Dispose()
         {

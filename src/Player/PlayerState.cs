@@ -150,8 +150,10 @@ namespace Player
                 Singleton<MaskSwapperPlayer>.Instance.SwapMask(maskAsset.MaskType);
             }
 
-            // A new mask instance is created on every call, so its cooldowns start fresh.
+            // A new mask instance is created on every call, so its cooldowns start fresh. The old
+            // mask is disposed so its skill stops receiving turn-end events.
             var newMask = maskAsset.CreateMask();
+            (EquippedMask as IDisposable)?.Dispose();
             EquippedMask = newMask;
 
             eventHub.GetPublisher<OnMaskChangedEvent>().Publish(new(maskAsset));
