@@ -27,9 +27,9 @@ namespace Player
             // loop do not change the collection being enumerated.
             foreach (var enemy in Registry<IEnemy>.Instance.All.ToArray())
             {
-                // Random.Range with ints excludes the upper bound, so with 20 and 5 the damage
-                // runs from 15 to 24.
-                enemy.TakeDamage(new DamageData(damageAmount + Random.Range(-damageVariation, damageVariation), false));
+                // Random.Range with ints excludes the upper bound, hence the +1: with 20 and 5 the
+                // damage runs from 15 to 25.
+                enemy.TakeDamage(new DamageData(damageAmount + Random.Range(-damageVariation, damageVariation + 1), false));
             }
         }
     }
