@@ -9,14 +9,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; private set; }
-        public static float deltaTime { get; private set; }
-
-        internal static void Advance(float seconds)
-        {
-            deltaTime = seconds;
-            time += seconds;
-        }
+        public static float deltaTime { get; internal set; }
     }
 
     public static class Engine
@@ -32,7 +25,7 @@ namespace UnityEngine
         /// </summary>
         public static void RunFrame(float deltaTime)
         {
-            Time.Advance(deltaTime);
+            Time.deltaTime = deltaTime;
             var behaviours = ActiveObjects().SelectMany(o => o.components).OfType<Behaviour>().ToArray();
             foreach (var behaviour in behaviours.Where(b => !b.started && Running(b)))
             {

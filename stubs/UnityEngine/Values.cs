@@ -46,9 +46,6 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
         public float w;
 
         public static Quaternion identity => new() { w = 1f };
@@ -78,8 +75,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Epsilon = float.Epsilon;
-
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
 
         /// <summary>
@@ -88,7 +83,7 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 
         public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+            Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
     }
 
     public static class Random
