@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Player;
 using Xunit;
@@ -31,17 +30,9 @@ namespace Game.Tests
             Play.NoChance();
             var enemy = Play.Enemies[0];
             enemy.Health.SetMax(100000);
-            var seen = new SortedSet<float>();
+            var debugKey = Object.FindObjectsOfType<DamageAllEnemies>()[0];
 
-            for (var i = 0; i < 300; i++)
-            {
-                var before = enemy.Health.Current;
-                Object.FindObjectsOfType<DamageAllEnemies>()[0].DamageAll();
-                seen.Add(before - enemy.Health.Current);
-            }
-
-            Assert.Equal(15, seen.Min);
-            Assert.Equal(25, seen.Max);
+            Assert.Equal(Enumerable.Range(15, 11).Select(d => (float)d), play.Rolls(() => enemy.Health.Current, debugKey.DamageAll));
         }
     }
 }

@@ -43,9 +43,8 @@ namespace Game.Tests
         public void APlayerTargetingSkillLightsThePlayerOnlyWhenThePlayerIsPointedAt()
         {
             using var play = new Play();
-            Play.NoChance();
-            Play.Enemies[0].Health.Set(1);
-            play.Do("click enemy 1", "wait 5", "2");
+            play.WearTheEnemiesMask();
+            play.Do("2");
 
             var screen = play.Do("hover player", "wait 0.5", "look");
             Assert.True(Lit(screen, Player));

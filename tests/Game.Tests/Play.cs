@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -68,6 +69,34 @@ namespace Game.Tests
                 Set(config.Action, config.Action is HealEnemyAction ? "healMissChance" : "missChance", 0f);
                 Set(Get(config.Mask, "skill"), "criticalChance", 0f);
             }
+        }
+
+        /// <summary>
+        /// Kills the first enemy with the default attack, which puts its mask on the player, and
+        /// lets the enemies' turn pass.
+        /// </summary>
+        public void WearTheEnemiesMask()
+        {
+            NoChance();
+            Enemies[0].Health.Set(1);
+            Do("click enemy 1", "wait 5");
+        }
+
+        /// <summary>
+        /// The distinct changes of the measure that the act brings about within a frame, 100 times.
+        /// </summary>
+        public SortedSet<float> Rolls(Func<float> measure, Action act)
+        {
+            var seen = new SortedSet<float>();
+            for (var i = 0; i < 100; i++)
+            {
+                var before = measure();
+                act();
+                Do("wait 0.02");
+                seen.Add(Math.Abs(measure() - before));
+            }
+
+            return seen;
         }
 
         public static object Get(object target, string field) => Field(target, field).GetValue(target);

@@ -63,9 +63,7 @@ namespace Game.Tests
         public void TheHealSkillHealsThePlayerOnAClickOnThePlayerOnly()
         {
             using var play = new Play();
-            Play.NoChance();
-            Play.Enemies[0].Health.Set(1);
-            play.Do("click enemy 1", "wait 5");
+            play.WearTheEnemiesMask();
             Assert.Equal("Heal Mask", Play.Player.EquippedMask.Name);
             Play.Player.Health.Set(10);
 
@@ -75,7 +73,7 @@ namespace Game.Tests
             Assert.Contains("Using skill on player", heal);
             var healed = Play.Player.Health.Current - 10;
             Assert.InRange(healed, 4, 8);
-            Assert.Contains($"healNumber {healed} at (-5.00, 3.50, 0.00)", heal);
+            Assert.Contains($"HealNumber {healed} at (-5.00, 3.50, 0.00)", heal);
             Assert.Contains("AudioPlayer plays HealSound", heal);
         }
 
@@ -83,9 +81,7 @@ namespace Game.Tests
         public void TheLifeStealUltimateHealsThePlayerByTheDamageDealt()
         {
             using var play = new Play();
-            Play.NoChance();
-            Play.Enemies[0].Health.Set(1);
-            play.Do("click enemy 1", "wait 5");
+            play.WearTheEnemiesMask();
             Play.Player.Health.Set(10);
             var enemy = Play.Enemies[1];
             var before = enemy.Health.Current;

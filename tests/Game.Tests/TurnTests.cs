@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using DamageSystem;
 using Enemies;
@@ -45,7 +43,7 @@ namespace Game.Tests
             var damage = 12 - enemy.Health.Current;
             Assert.InRange(damage, 3, 5);
             Assert.Contains($"Enemy took damage! Amount: {damage}", hit);
-            Assert.Contains($"damageNumber {damage} at", hit);
+            Assert.Contains($"DamageNumber {damage} at", hit);
             Assert.Contains($"HealthBar SetAmount: {enemy.Health.Current}/12", hit);
             Assert.Contains("OnEnemyHitFeedbacks feedbacks played", hit);
             Assert.Contains("Player turn has ended", hit);
@@ -81,7 +79,7 @@ namespace Game.Tests
 
             var damage = 12 - Play.Enemies[0].Health.Current;
             Assert.InRange(damage, 6, 10);
-            Assert.Contains($"criticalDamageNumber {damage} at", hit);
+            Assert.Contains($"CriticalDamageNumber {damage} at", hit);
         }
 
         [Fact]
@@ -102,7 +100,7 @@ namespace Game.Tests
             Assert.Contains("Enemy attack missed!", round);
             Assert.Contains("OnMissFeedbacks feedbacks played", round);
             Assert.Contains("AudioPlayer plays MissSound", round);
-            Assert.Contains("missNumber at (-5.00, 3.50, 0.00)", round);
+            Assert.Contains("MissNumber at (-5.00, 3.50, 0.00)", round);
             Assert.Equal(3, round.Split("Player dodged the attack!").Length - 1);
             Assert.DoesNotContain("OnPlayerHitFeedbacks", round);
             Assert.Equal(new DamageFeedback(0f, false), Play.Player.TakeDamage(new DamageData(5f)));
@@ -133,35 +131,15 @@ namespace Game.Tests
             Play.Set(multiAttacker.Action, "damageDelaySeconds", 0f);
             Play.Set(multiAttacker.Action, "attackCount", 1);
 
-            Assert.Equal(new[] { 4f, 5f, 6f }, Rolls(() => Play.Player.Health.Current, () => attacker.Action.Execute(attacker), play));
-            Assert.Equal(new[] { 1f, 2f, 3f }, Rolls(() => Play.Player.Health.Current, () => multiAttacker.Action.Execute(multiAttacker), play));
+            Assert.Equal(new[] { 4f, 5f, 6f }, play.Rolls(() => Play.Player.Health.Current, () => attacker.Action.Execute(attacker)));
+            Assert.Equal(new[] { 1f, 2f, 3f }, play.Rolls(() => Play.Player.Health.Current, () => multiAttacker.Action.Execute(multiAttacker)));
 
             var healer = new HealEnemyAction();
             Play.Set(healer, "healDelaySeconds", 0f);
             Play.Set(healer, "healMissChance", 0f);
-            var heals = Rolls(() => Play.Enemies.Sum(e => e.Health.Current), () =>
-            {
-                Play.Enemies.ToList().ForEach(e => e.Health.Set(1));
-                healer.Execute(attacker);
-            }, play);
-            Assert.Equal(new[] { 2f, 3f, 4f }, heals);
-        }
-
-        /// <summary>
-        /// The distinct changes of the measure that the act brings about in one frame, 60 times.
-        /// </summary>
-        private static IEnumerable<float> Rolls(Func<float> measure, Action act, Play play)
-        {
-            var seen = new SortedSet<float>();
-            for (var i = 0; i < 60; i++)
-            {
-                act();
-                var before = measure();
-                play.Do("wait 0.02");
-                seen.Add(Math.Abs(measure() - before));
-            }
-
-            return seen;
+            Play.Enemies.ToList().ForEach(e => e.Health.SetMax(1000));
+            Play.Enemies.ToList().ForEach(e => e.Health.Set(1));
+            Assert.Equal(new[] { 2f, 3f, 4f }, play.Rolls(() => Play.Enemies.Sum(e => e.Health.Current), () => healer.Execute(attacker)));
         }
     }
 }
