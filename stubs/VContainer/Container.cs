@@ -88,8 +88,7 @@ namespace VContainer
 
         private object Resolve(Type service)
         {
-            var registration = registrations.LastOrDefault(r => r.services.Contains(service) ||
-                                                                (r.services.Count == 0 && r.implementation == service));
+            var registration = registrations.LastOrDefault(r => r.services.Contains(service));
             return registration == null
                 ? throw new InvalidOperationException($"No registration for {service.FullName}")
                 : Instance(registration);
