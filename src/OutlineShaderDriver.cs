@@ -23,8 +23,10 @@ public class OutlineShaderDriver : MonoBehaviour
 
     public void ChangeOutlineShader(float targetValue)
     {
-        // Skips the fade when the outline is already at the target, so repeated calls start no new
-        // tween.
+        // A fade still running is stopped first, so only the latest call writes the outline. The
+        // fade is skipped when the outline is already at the target, so repeated calls start no
+        // new tween.
+        tween.Stop();
         if (Mathf.Approximately(propertyBlock.GetFloat(OutlineVisibility), targetValue))
         {
             return;

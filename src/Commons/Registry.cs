@@ -75,8 +75,9 @@ namespace Commons
         public void Unregister(T instance)
         {
             // Remove drops only the first occurrence, so an instance registered twice needs two
-            // calls.
-            registered.Remove(instance);
+            // calls. An instance that is not listed changes nothing and publishes nothing.
+            if (!registered.Remove(instance))
+                return;
             onUnregister.Publish(instance);
 
             // Fires with the instance just removed when the list becomes empty, before

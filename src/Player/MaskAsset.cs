@@ -7,11 +7,8 @@ namespace Player
     {
         [SerializeField] private string maskName = "Default Mask";
         [SerializeField] private MaskType maskType;
-        /// <summary>
-        /// Not serialized, so these stay null unless set in code.
-        /// </summary>
-        private Sprite maskSprite;
-        private GameObject maskPrefab;
+        [SerializeField] private Sprite maskSprite;
+        [SerializeField] private GameObject maskPrefab;
         
         [SerializeReference] private IPlayerSkill skill = new PlayerSingleTargetAttackSkill();
         /// <summary>

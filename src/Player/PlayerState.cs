@@ -88,6 +88,7 @@ namespace Player
                 else
                 {
                     Singleton<PlayerModel>.Instance?.Highlight(false);
+                    eventHub.GetPublisher<OnHighlightPlayer>().Publish(new(false));
                 }
             }
             else

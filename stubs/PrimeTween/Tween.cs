@@ -9,9 +9,11 @@ namespace PrimeTween
         Linear
     }
 
-    public sealed class Tween
+    public readonly struct Tween
     {
-        private Action onComplete;
+        private readonly Handle handle;
+
+        private Tween(Handle handle) => this.handle = handle;
 
         public static Tween Delay(float duration) => Start(duration, null);
 
@@ -20,15 +22,34 @@ namespace PrimeTween
 
         public Tween OnComplete(Action onComplete)
         {
-            this.onComplete += onComplete;
+            handle.OnComplete += onComplete;
             return this;
+        }
+
+        /// <summary>
+        /// Stops the tween where it is, without completing it; a default or finished tween is left
+        /// as it is.
+        /// </summary>
+        public void Stop()
+        {
+            if (handle != null)
+            {
+                handle.Stopped = true;
+            }
         }
 
         private static Tween Start(float duration, Action<float> progress)
         {
-            var tween = new Tween();
-            Engine.Schedule(duration, progress, () => tween.onComplete?.Invoke());
-            return tween;
+            var handle = new Handle();
+            Engine.Schedule(duration, t => { if (!handle.Stopped) progress?.Invoke(t); },
+                () => { if (!handle.Stopped) handle.OnComplete?.Invoke(); });
+            return new Tween(handle);
+        }
+
+        private sealed class Handle
+        {
+            public Action OnComplete;
+            public bool Stopped;
         }
     }
 }
