@@ -227,7 +227,6 @@ namespace Player
 
             // Fatality is read from health after the change, and exactly 0 counts as fatal.
             var isFatal = Health.Current <= 0;
-            var newDamage = damageAmount;
 
             eventHub.GetPublisher<OnPlayerDamagedEvent>().Publish(new(damageAmount));
 
@@ -251,7 +250,7 @@ namespace Player
             // Die runs last, so the damaged event and the damage number still play on a fatal hit.
             if (isFatal) Die();
 
-            return new DamageFeedback(newDamage, isFatal);
+            return new DamageFeedback(damageAmount, isFatal);
         }
 
         private static readonly int s_die = Animator.StringToHash("Die");
